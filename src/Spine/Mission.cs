@@ -118,9 +118,8 @@ namespace Spine
         {
             this.id = id;
 
-            // Completion is read from the "mission" pref, not from "mission_index". The two keys
-            // are kept separately.
-            completed = EncryptedPlayerPrefs.GetInt("mission", 0) > id;
+            // Completed when the stored mission index has already passed this mission.
+            completed = EncryptedPlayerPrefs.GetInt("mission_index", 0) > id;
 
             // Requirements come from settings if present, otherwise from parsing the description.
             // At least one source must exist, because the loop below needs a non-null array.

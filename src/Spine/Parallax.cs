@@ -2,8 +2,7 @@ using UnityEngine;
 
 namespace Spine {
 /// <summary>
-/// Moves against the camera: a scale of 1 keeps the object fixed in the world, and 0 moves it with
-/// the camera.
+/// A scale of 1 keeps the object fixed in the world, and 0 moves it with the camera.
 /// </summary>
 public class Parallax : BaseClass {
 
@@ -29,7 +28,7 @@ public class Parallax : BaseClass {
     /// Runs in LateUpdate so the camera has already moved this frame.
     /// </summary>
     void LateUpdate () {
-    	tc.position = startPos + new Vector3(camTrans.position.x * scale.x - camTrans.position.x, camTrans.position.y * scale.y - camTrans.position.y, 0);
+    	tc.position = startPos + new Vector3(camTrans.position.x - camTrans.position.x * scale.x, camTrans.position.y - camTrans.position.y * scale.y, 0);
     }
 
 }
