@@ -15,7 +15,7 @@ public class ColorFollower : BaseClass {
 		/// Moves toward the other colour by t, clamped to 1, so a t of 1 or more copies it.
 		/// </summary>
 		public void Lerp(ColorInfo to, float t) {
-			color = Color.Lerp(color, to.color, t);
+			color = t >= 1 ? to.color : Color.Lerp(color, to.color, t);
 		}
 	}
 
