@@ -42,8 +42,8 @@ public class Scene
 			f.impactColor = new ColorFollower.ColorInfo { color = new Color(1, 0.5f, 0) };
 		});
 		title = Spawn<FontChooser>("title", t => {
-			t.gc.AddComponent<TextMesh>().font = backBone.fontSets[0].fonts[1].font;
-			t.txt.characterSize = 0.1f;
+			t.gc.AddComponent<TextMesh>().font = backBone.fontSets[0].fonts[0].font;
+			t.txt.characterSize = 0.2f;
 			t.gc.AddComponent<Renderer>();
 			t.setName = "main";
 			t.pointFiltering = true;
@@ -73,7 +73,7 @@ public class Scene
 		return component;
 	}
 
-	public static BackBone.FontSet.FontDefinition Font(int size)
+	static BackBone.FontSet.FontDefinition Font(int size)
 	{
 		return new BackBone.FontSet.FontDefinition { size = size, font = new Font { fontSize = size, material = new Material { mainTexture = new Texture() } } };
 	}

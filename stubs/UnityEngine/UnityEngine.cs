@@ -264,7 +264,7 @@ namespace UnityEngine
 		public void Emit(int count) { particleCount += count; }
 	}
 
-	public enum FilterMode { Point, Bilinear, Trilinear }
+	public enum FilterMode { Point, Bilinear }
 
 	public class Texture : Object { public FilterMode filterMode = FilterMode.Bilinear; }
 
