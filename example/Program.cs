@@ -99,7 +99,7 @@ public static class Program
 		Scene scene = new Scene();
 		Scene.Play(10);
 
-		// A finger drags the pager a page and a half to the left, then lets go.
+		// A finger flicks the pager less than half a page to the left, then lets go: it moves one page.
 		Input.mouseButtons[0] = true;
 		Input.mousePosition = new Vector3(600, 480, 0);
 		for (int x = 600; x >= 40; x -= 70) { Input.mousePosition.x = x; Scene.Play(1); }
