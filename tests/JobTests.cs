@@ -137,7 +137,7 @@ public class JobTests : SceneTest
 	public void FontChooserTakesTheFittingFontAndKeepsTheTextSize()
 	{
 		Scene scene = new Scene();
-		FontChooser chooser = RuleTests.Chooser(0, 0.2f, c => { c.pointFiltering = true; c.move = true; c.tc.position = new Vector3(0.123f, 2.345f, 0); });
+		FontChooser chooser = Chooser(0, 0.2f, c => { c.pointFiltering = true; c.move = true; c.tc.position = new Vector3(0.123f, 2.345f, 0); });
 		Scene.Play(1);
 		Assert.Same(scene.backBone.fontSets[0].fonts[1].font, chooser.txt.font);
 		Assert.Equal(0.1f, chooser.txt.characterSize, 5);
@@ -152,7 +152,7 @@ public class JobTests : SceneTest
 	public void PagerDragsSnapsEasesDotsAndJumps()
 	{
 		PageScroller pager = new Scene().pager;
-		RuleTests.Drag(600, 300, -300);
+		Drag(600, 300, -300);
 		Assert.Equal(1, pager.page);
 		Scene.Play(100);
 		Assert.Equal(-15, pager.tc.position.x, 2);

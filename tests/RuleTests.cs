@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Spine;
@@ -9,31 +8,6 @@ using Xunit;
 /// </summary>
 public class RuleTests : SceneTest
 {
-	/// <summary>
-	/// A title in the scene's "main" set, on the font at the given index.
-	/// </summary>
-	public static FontChooser Chooser(int font, float characterSize, Action<FontChooser> setup)
-	{
-		return Scene.Spawn<FontChooser>("text", c => {
-			c.gc.AddComponent<TextMesh>().font = BackBone.instance.fontSets[0].fonts[font].font;
-			c.txt.characterSize = characterSize;
-			c.gc.AddComponent<Renderer>();
-			c.setName = "main";
-			setup(c);
-		});
-	}
-
-	/// <summary>
-	/// Presses at the first screen x, moves through the others a frame each, then lets go.
-	/// </summary>
-	public static void Drag(params float[] xs)
-	{
-		Input.mouseButtons[0] = true;
-		foreach (float x in xs) { Input.mousePosition = new Vector3(x, 480, 0); Scene.Play(1); }
-		Input.mouseButtons[0] = false;
-		Scene.Play(1);
-	}
-
 	[Fact]
 	public void PrefsRejectEditedUncheckedAndRetypedValues()
 	{
