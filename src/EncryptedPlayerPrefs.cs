@@ -87,8 +87,9 @@ public class EncryptedPlayerPrefs
     public static bool CheckEncryption(string key, string type, string value)
     {
         // A missing "_used_key" reads as 0, so a value with no stored index is checked against
-        // keys[0].
+        // keys[0]; an index edited outside the keys fails the check.
         int random = PlayerPrefs.GetInt(key + "_used_key");
+        if (random < 0 || random >= keys.Length) { return false; }
         string select = keys[random];
 
         string checksum = Md5(key + "_" + type + "_" + privateKey + "_" + select + "_" + value);
