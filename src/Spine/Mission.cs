@@ -295,7 +295,6 @@ namespace Spine
         /// </summary>
         public bool Check()
         {
-            Var var = VarManager.lookup[type];
             progress += var.currentValue;
             return fullFilled;
         }

@@ -54,7 +54,7 @@ namespace Spine
             {
                 // Only reads the stored flag when the item is not already unlocked by its
                 // settings.
-                unlocked = EncryptedPlayerPrefs.GetInt("unlockable_" + unlockable.id + "_" + this.id, 0) == 1 ? true : false;
+                unlocked = EncryptedPlayerPrefs.GetInt("unlockable_" + unlockable.id + "_" + this.id, 0) == 1;
                 
                 if (!unlocked && autoUnlock)
                 {
