@@ -24,7 +24,6 @@ void Start() {
 	float desiredSize = txt.font.fontSize * txt.characterSize * 10;
 	// Measures how much local space one screen pixel covers, giving a pixels-per-unit factor.
 	float unityFontSize = 1f / mct.InverseTransformPoint(mc.ScreenToWorldPoint(new Vector2(Screen.width / 2f + 1, Screen.height / 2f + 1))).x / 100f;
-	float scaleUsed = desiredSize / txt.font.fontSize / unityFontSize / 10;
 	float scaleDesired = Mathf.Round(desiredSize * unityFontSize * 100) / 100;
 
 	BackBone.FontSet.FontDefinition[] defs = BackBone.fontSetDictionary[setName].fonts;
@@ -42,7 +41,7 @@ void Start() {
 		}
 	}
 	// Character size is rescaled so the new font renders at the original desired size.
-	scaleUsed = 0.1f * (desiredSize / defs[bestIndex].size);
+	float scaleUsed = 0.1f * (desiredSize / defs[bestIndex].size);
 
 	if(numOnly && defs[bestIndex].fontNumOnly != null){
 		txt.font = defs[bestIndex].fontNumOnly;
