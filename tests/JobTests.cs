@@ -3,7 +3,7 @@ using Spine;
 using Xunit;
 
 /// <summary>
-/// One test a job of ../shared/JOBS.md, in its order.
+/// One test for each thing the scripts do: prefs, start, missions, unlockables, then the components.
 /// </summary>
 public class JobTests : SceneTest
 {
